@@ -39,7 +39,7 @@ public class YahtzeeGameManager : MonoBehaviour
     public void ChangeTurnMethod()
     {
         //Played Solo
-        if (CurrenGameMode == GameMode.SoloMode)
+        if (CurrenGameMode == GameMode.Solo)
         {
             CurrentPlayerID = 0;
         }
@@ -990,7 +990,7 @@ public class YahtzeeGameManager : MonoBehaviour
 
     public void WhenSoloModeIsOpen()
     {
-        if (CurrenGameMode == GameMode.SoloMode)
+        if (CurrenGameMode == GameMode.Solo)
         {
             _players[1].turnIndicator.transform.parent.gameObject.SetActive(false);
             _players[0].turnIndicator.transform.parent.gameObject.transform.localPosition = new Vector3(-25, 45, 0);
