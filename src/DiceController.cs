@@ -127,7 +127,7 @@ public class DiceController : MonoBehaviour
             {
                 dices[i].GetComponent<Outline>().enabled = false;
             }
-            StartCoroutine(YahtzeeGameManager.instance.ProcessOfDiceValueForComputer(CurrentDiceIndex, rollButtonCount));
+            YahtzeeGameManager.instance.StartCoroutine(YahtzeeGameManager.instance.ProcessOfDiceValueForComputer(CurrentDiceIndex, rollButtonCount));
         }
         else
         {

@@ -353,6 +353,7 @@ public class UIController : MonoBehaviour
             WinnerScoreOfPlayer2.transform.parent.gameObject.transform.parent.gameObject.SetActive(true);
             YahtzeeGameManager.instance._players[0].TotalOfBothSectionText.transform.parent.transform.GetChild(1).gameObject.GetComponent<Text>().text = "Player 1";
             YahtzeeGameManager.instance._players[1].TotalOfBothSectionText.transform.parent.transform.GetChild(1).gameObject.GetComponent<Text>().text = "Player 2";
+            WinnerScoreOfPlayer2.transform.parent.gameObject.transform.GetChild(0).gameObject.GetComponent<Text>().text = "Player 2";
 
         }
 
