@@ -76,6 +76,7 @@ public class JobTests : Game
         }
         Type("Dice 1");
         Type("Dice 1");
+        // Releasing a held die after the third roll leaves the roll button locked.
         Assert.Contains("A tap on \"Roll\" would not fire now.", Type("Roll"));
         Assert.Equal("0", Dice.rollingDiceCuntText.text);
     }
@@ -123,7 +124,7 @@ public class JobTests : Game
     {
         Type("Solo");
         Type("Roll");
-        int fours = Score(Dice.CurrentDiceIndex.ToArray(), 3), chance = Dice.CurrentDiceIndex.Sum();
+        int fours = Score(Dice.CurrentDiceIndex.ToArray(), 3);
         Type("P1 Fours");
         Program.Tap("Play");
         Vector3 box = Find("P1 Fours").transform.position;
