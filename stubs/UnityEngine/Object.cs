@@ -12,13 +12,13 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        /// <summary>Removes the object from the scene once the delay has passed in scaled time.</summary>
+        /// <summary>Removes a game object from the scene once the delay has passed in scaled time.</summary>
         public static void Destroy(Object obj, float t)
         {
+            GameObject gameObject = (GameObject)obj;
             Engine.Schedule(t, () =>
             {
-                GameObject gameObject = obj as GameObject ?? (obj as Component)?.gameObject;
-                gameObject?.transform.SetParent(null);
+                gameObject.transform.SetParent(null);
                 Engine.Roots.Remove(gameObject);
             });
         }
