@@ -50,14 +50,14 @@ public class DiceController : MonoBehaviour
         rollButtonCount++;
         rollingDiceCuntText.text = (3 - rollButtonCount).ToString();
 
-        // The coroutine runs after this method returns, so the button enabling below is undone per
-        // unheld die inside the first animation frame.
-        StartCoroutine(DiceRolling());
-
+        // The coroutine runs at once up to its first wait and turns each unheld die's button off
+        // there, so the buttons are enabled before it starts.
         for (int i = 0; i < dices.Count; i++)
         {
             dices[i].GetComponent<Button>().enabled = true;
         }
+
+        StartCoroutine(DiceRolling());
         // After the third roll only enabled is restored later, so interactable stays false until
         // the next turn.
         if (rollButtonCount == 3)
