@@ -737,8 +737,8 @@ public class YahtzeeGameManager : MonoBehaviour
 
                 TempRecordStoreList[index] = new KeyValuePair<int, int>(1, score);
 
-                // isbonusapplied limits the double-Yahtzee bonus to once per turn even if the
-                // player reselects; FinishTurn clears it.
+                // isbonusapplied limits the double-Yahtzee bonus to once per roll even if the
+                // player reselects; the next roll or FinishTurn clears it.
                 if (!_players[CurrentPlayerID].isbonusapplied)
                 {
                     _players[CurrentPlayerID].isbonusapplied = true;
@@ -916,6 +916,15 @@ public class YahtzeeGameManager : MonoBehaviour
 
             }
         }
+
+        // The double-Yahtzee bonus belongs to the dice it was seen on: what the dropped pick took
+        // is taken back, and the new dice decide it again.
+        if (_players[CurrentPlayerID].isbonusapplied)
+        {
+            _players[CurrentPlayerID].BonusPoints -= _players[CurrentPlayerID].DoubleYahtzeeValue;
+        }
+        _players[CurrentPlayerID].DoubleYahtzeeValue = 0;
+        _players[CurrentPlayerID].isbonusapplied = false;
     }
 
     //******************Choose With Player**************
