@@ -537,7 +537,8 @@ public class UIController : MonoBehaviour
 
         Debug.Log("Quit");
         // Kills the process at once rather than going through Application.Quit, so no quit
-        // callbacks run.
+        // callbacks run; the preferences are saved first, as a quit would.
+        PlayerPrefs.Save();
         Process.GetCurrentProcess().Kill();
     }
 

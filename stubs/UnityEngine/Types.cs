@@ -63,6 +63,8 @@ namespace UnityEngine
         public static int GetInt(string key) => values.TryGetValue(key, out int value) ? value : 0;
         public static void SetInt(string key, int value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
+        // The preferences live in memory here, so there is no disk to write them to.
+        public static void Save() { }
     }
 
     public static class Resources
