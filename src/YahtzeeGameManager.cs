@@ -494,7 +494,7 @@ public class YahtzeeGameManager : MonoBehaviour
     }
     private int getFullHouse3x2Value()
     {
-        bool fliqag1 = false, fliqag2 = false;
+        bool pairFound = false, threeFound = false;
 
         for (int i = 1; i <= 6; i++)
         {
@@ -512,7 +512,7 @@ public class YahtzeeGameManager : MonoBehaviour
             // here.
             if (tempFactor == 2)
             {
-                fliqag1 = true;
+                pairFound = true;
                 break;
             }
         }
@@ -531,12 +531,12 @@ public class YahtzeeGameManager : MonoBehaviour
 
             if (tempFactor == 3)
             {
-                fliqag2 = true;
+                threeFound = true;
                 break;
             }
         }
 
-        if (fliqag1 && fliqag2)
+        if (pairFound && threeFound)
         {
             return 25;
         }
