@@ -455,12 +455,12 @@ public class UIController : MonoBehaviour
     public IEnumerator ScoreCountingMethod()
     {
 
-        int TempStringP1 = int.Parse(YahtzeeGameManager.instance._players[0].TotalOfBothSectionText.text);
-        int TempStringP2 = int.Parse(YahtzeeGameManager.instance._players[1].TotalOfBothSectionText.text);
+        int TotalScoreP1 = int.Parse(YahtzeeGameManager.instance._players[0].TotalOfBothSectionText.text);
+        int TotalScoreP2 = int.Parse(YahtzeeGameManager.instance._players[1].TotalOfBothSectionText.text);
 
         // Counts player 1's shown score from 0 to the final total over 4 seconds. For a total of
         // 250 the label shows rounded values such as 62 at 1 second and 125 at 2 seconds.
-        LeanTween.value(0, TempStringP1, 4.0f).setOnUpdate((float valueFactor) =>
+        LeanTween.value(0, TotalScoreP1, 4.0f).setOnUpdate((float valueFactor) =>
         {
 
             WinnerScoreOfPlayer1.text = Mathf.RoundToInt(valueFactor).ToString();
@@ -491,7 +491,7 @@ public class UIController : MonoBehaviour
         );
 
 
-        LeanTween.value(0, TempStringP2, 4.0f).setOnUpdate((float valueFactor) =>
+        LeanTween.value(0, TotalScoreP2, 4.0f).setOnUpdate((float valueFactor) =>
         {
 
             WinnerScoreOfPlayer2.text = Mathf.RoundToInt(valueFactor).ToString();
