@@ -1,8 +1,8 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Two slips found by following back to the lobby, replay and the result.</summary>
-public class SlipTests : Game
+/// <summary>What a game that is left or finished must not carry into the next one.</summary>
+public class NextGameTests : Game
 {
     [Fact]
     public void LeavingWhileTheComputerDecidesLeavesNoPickInTheNextGame()

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job of ../shared/JOBS.md, typed into the start as a user would.</summary>
-public class JobTests : Game
+/// <summary>One test for each thing a user does in the game, typed into the start as a user would.</summary>
+public class PlayTests : Game
 {
     const string StoreLink = "https://play.google.com/store/apps/details?id=com.yatzy.game";
 
